@@ -1,7 +1,7 @@
 using drataVio.core;
 using UnityEngine;
 using UnityEngine.UI;
-using drataVio.models.User;
+using static drataVio.models.User;
 
 namespace prefabs 
 {

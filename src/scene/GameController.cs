@@ -10,7 +10,7 @@ using drataVio.models.types;
 using drataVio.town;
 using drataVio.tutorial;
 using merc.core.payment;
-using scene.prefabs;
+using prefabs;
 using scene.transitions;
 using RSG;
 using UnityEngine;

@@ -15,12 +15,12 @@ namespace drataVio.town
 	/// </summary>
 	public class OutpostTownController : AView
 	{
-		public OutpostTownCameraController cameraController;
-		public OutpostBattleController battleController;
+		public TownCameraController cameraController;
+		public TownBattleController battleController;
 
 		protected override void DoInit()
 		{
-			cameraController.SetState(OutpostTownCameraController.STATE_BATTLE_START);
+			cameraController.SetState(TownCameraController.STATE_BATTLE_START);
 		}
 
 		public override ACameraController GetCamera()
@@ -71,7 +71,7 @@ namespace drataVio.town
 		{
 			private readonly BattleTargetModel _target;
 
-			public BattleStartState(BattleTargetModel target) : base(OutpostTownCameraController.STATE_BATTLE_START)
+			public BattleStartState(BattleTargetModel target) : base(TownCameraController.STATE_BATTLE_START)
 			{
 				_target = target;
 			}
@@ -106,7 +106,7 @@ namespace drataVio.town
 		{
 			private readonly GetBattleInfo.Result _result;
 
-			public BattlePlayState(GetBattleInfo.Result result) : base(OutpostTownCameraController.STATE_BATTLE_START)
+			public BattlePlayState(GetBattleInfo.Result result) : base(TownCameraController.STATE_BATTLE_START)
 			{
 				_result = result;
 			}

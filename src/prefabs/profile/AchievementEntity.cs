@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 using drataVio.core.actions;
 using drataVio.models;
-using drataVio.models.Constants;
+using static drataVio.models.Constants;
 
 namespace prefabs.profile
 {

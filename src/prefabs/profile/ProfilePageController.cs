@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using drataVio.core;
 using drataVio.core.actions;
-using drataVio.home;
 using drataVio.models;
 using drataVio.models.profiles;
 using drataVio.models.types;

@@ -1,0 +1,10 @@
+namespace battle
+{
+	/// <summary>
+	/// What a battle is fought against.
+	/// </summary>
+	public class BattleTargetModel
+	{
+		public string name;
+	}
+}

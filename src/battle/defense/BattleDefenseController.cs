@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace battle.defense
+{
+	public class BattleDefenseController : MonoBehaviour
+	{
+	}
+}

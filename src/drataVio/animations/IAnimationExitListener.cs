@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace drataVio.animations
+{
+	public interface IAnimationExitListener
+	{
+		void OnAnimationExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex);
+	}
+}

@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using drataVio.models.profiles;
+
+namespace drataVio.models
+{
+    /// <summary>
+    /// The player's own user.
+    /// </summary>
+    public class User : IUserProfileable
+    {
+        public int userID { get; set; }
+        public string name { get; set; }
+        public string image { get; set; }
+        public Group group { get; set; }
+        public int groupRank { get; set; }
+        public int rank { get; set; }
+        public int iteration { get; set; }
+        public UserAchievement[] latestAchievements { get; set; }
+        public string friendStatus { get; set; }
+
+        public bool needsVerification;
+        public bool hasGroup;
+        public Dictionary<string, bool> settings;
+        public Dictionary<int, UserAchievement> achievements;
+        public int numUnreadAchievements;
+        /// <summary>
+        /// The owned avatar items by item id.
+        /// </summary>
+        public Dictionary<int, bool> avatarItems;
+        public UserQuest[] quests;
+        public int trackedQuestID;
+
+        /// <summary>
+        /// A player's state of one achievement: the stage reached, and the progress towards the next
+        /// one; progress and required are both 0 once all stages are done.
+        /// </summary>
+        public class UserAchievement
+        {
+            public int acvID;
+            public int stage;
+            public int progress;
+            public int required;
+            public int offset;
+            public DateTime? dtDone;
+        }
+
+        public class UserQuest : types.Quest
+        {
+            public QuestObjective[] objectives;
+            public bool isNew;
+            public bool completed;
+            public DateTime? dtEnd;
+
+            public bool IsTracked()
+            {
+                return Models.user.trackedQuestID == questID;
+            }
+
+            public class QuestObjective
+            {
+                public string description;
+                public bool completed;
+                public int required;
+                public float progress;
+            }
+        }
+    }
+}

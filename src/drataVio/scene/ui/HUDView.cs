@@ -1,0 +1,8 @@
+namespace drataVio.scene.ui
+{
+	public enum HUDView
+	{
+		START,
+		PLAY
+	}
+}

@@ -1,0 +1,7 @@
+namespace drataVio.scene.ui
+{
+	public static class UiController
+	{
+		public static HeadUpDisplay headUpDisplay;
+	}
+}

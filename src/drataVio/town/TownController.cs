@@ -1,0 +1,70 @@
+using drataVio.models;
+using drataVio.models.profiles;
+using scene;
+
+namespace drataVio.town
+{
+	/// <summary>
+	/// The town view: the player's own town, or another player's town during a visit.
+	/// </summary>
+	public class TownController : AView
+	{
+		public TownCameraController cameraController;
+
+		private IUserProfileable _owner;
+
+		protected override void DoInit()
+		{
+		}
+
+		public override ACameraController GetCamera()
+		{
+			return cameraController;
+		}
+
+		public IUserProfileable GetOwner()
+		{
+			return _owner;
+		}
+
+		public sealed class DefaultState : AViewState
+		{
+			public DefaultState() : base(Controllers.town, TownCameraController.STATE_DEFAULT)
+			{
+			}
+
+			protected override void DoEnter(IViewState origin)
+			{
+				Controllers.town._owner = Models.user;
+			}
+
+			protected override void DoLeave(IViewState target)
+			{
+			}
+		}
+
+		/// <summary>
+		/// Another player's town; what belongs only to the own town is hidden meanwhile.
+		/// </summary>
+		public sealed class VisitState : AViewState
+		{
+			private readonly IUserProfileable _user;
+
+			public VisitState(IUserProfileable user) : base(Controllers.town, TownCameraController.STATE_DEFAULT)
+			{
+				_user = user;
+			}
+
+			protected override void DoEnter(IViewState origin)
+			{
+				Controllers.town._owner = _user;
+				GetViewCamera().IgnoreLayer(TownCameraController.IGNORE_DURING_VISIT_LAYER);
+			}
+
+			protected override void DoLeave(IViewState target)
+			{
+				GetViewCamera().UnignoreLayer(TownCameraController.IGNORE_DURING_VISIT_LAYER);
+			}
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace merc.core.payment
+{
+    public interface IPaymentController
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the app-store billing: no purchases are made, so nothing is ever paid.
+namespace merc.core.payment
+{
+    public class UnityPaymentController : IPaymentController
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace scene
+{
+    public interface IView
+    {
+        ACameraController GetCamera();
+        void SetActive(bool active);
+    }
+}
