@@ -43,6 +43,7 @@ namespace start
             s.root = new GameObject("scene");
             s.root.SetActive(false);
 
+            Add<drataVio.core.TimerController>("timers", s.root);
             var sound = Add<SoundController>("sound", s.root);
             sound.source = sound.gameObject.AddComponent<AudioSource>();
 
