@@ -175,6 +175,7 @@ namespace start
                 AddWindow<FullscreenWindow>(name, windows);
             }
             AddWindow<PvPDetailsPage>("pvpDetails", windows);
+            Add<LogoutSettingEntity>("logout", AddWindow<FullscreenWindow>("settings", windows).gameObject);
 
             Add<Feedback>("feedback", ui).gameObject.SetActive(false);
             var dialog = Add<Dialog>("dialog", ui);

@@ -4,6 +4,7 @@ using System.Reflection;
 using drataVio.core;
 using drataVio.models;
 using GameServerStandIn;
+using Newtonsoft.Json.Linq;
 using prefabs;
 using RSG;
 using scene;
@@ -24,7 +25,7 @@ namespace Game.Tests
         protected readonly GameServer server;
         protected readonly SceneBuilder scene;
 
-        protected SceneTest()
+        protected SceneTest(bool load = true)
         {
             Host.Reset();
             ResetGame();
@@ -32,7 +33,16 @@ namespace Game.Tests
             server = new GameServer(prefix);
             server.Start();
             scene = SceneBuilder.Build(prefix);
-            RunUntil(() => !scene.app.loadingScreen.gameObject.activeSelf);
+            if (load)
+                RunUntil(() => !scene.app.loadingScreen.gameObject.activeSelf);
+        }
+
+        /// <summary>
+        /// The server's world, for a test that needs other data than world.json's.
+        /// </summary>
+        protected JObject World
+        {
+            get { return (JObject)typeof(GameServer).GetField("_world", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(server); }
         }
 
         public void Dispose()
