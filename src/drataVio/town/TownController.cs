@@ -11,7 +11,7 @@ namespace drataVio.town
 	{
 		public TownCameraController cameraController;
 
-		private IUserProfileable _owner;
+		private IUserProfileable _visited;
 
 		protected override void DoInit()
 		{
@@ -24,7 +24,7 @@ namespace drataVio.town
 
 		public IUserProfileable GetOwner()
 		{
-			return _owner;
+			return _visited ?? Models.user;
 		}
 
 		public sealed class DefaultState : AViewState
@@ -35,7 +35,6 @@ namespace drataVio.town
 
 			protected override void DoEnter(IViewState origin)
 			{
-				Controllers.town._owner = Models.user;
 			}
 
 			protected override void DoLeave(IViewState target)
@@ -57,12 +56,13 @@ namespace drataVio.town
 
 			protected override void DoEnter(IViewState origin)
 			{
-				Controllers.town._owner = _user;
+				Controllers.town._visited = _user;
 				GetViewCamera().IgnoreLayer(TownCameraController.IGNORE_DURING_VISIT_LAYER);
 			}
 
 			protected override void DoLeave(IViewState target)
 			{
+				Controllers.town._visited = null;
 				GetViewCamera().UnignoreLayer(TownCameraController.IGNORE_DURING_VISIT_LAYER);
 			}
 		}
