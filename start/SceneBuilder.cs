@@ -175,10 +175,28 @@ namespace start
                 AddWindow<FullscreenWindow>(name, windows);
             }
             AddWindow<PvPDetailsPage>("pvpDetails", windows);
+            BuildQuests(windows);
 
             Add<Feedback>("feedback", ui).gameObject.SetActive(false);
             var dialog = Add<Dialog>("dialog", ui);
             dialog.gameObject.SetActive(false);
+        }
+
+        private static void BuildQuests(GameObject windows)
+        {
+            var page = AddWindow<QuestsPageController>("quests", windows);
+            var scroller = page.scroller = Add<QuestScroller>("scroller", page.gameObject);
+            var entry = Add<QuestEntry>("questEntry", scroller.gameObject);
+            entry.gameObject.SetActive(false);
+            scroller.entryPrefab = entry;
+            entry.objectives = new QuestObjective[3];
+            for (int i = 0; i < entry.objectives.Length; i++)
+            {
+                entry.objectives[i] = Add<QuestObjective>("objective" + i, entry.gameObject);
+            }
+            entry.reward = Add<QuestReward>("reward", entry.gameObject);
+            entry.rewardPopup = Add<QuestRewardPopup>("rewardPopup", page.gameObject);
+            entry.rewardPopup.gameObject.SetActive(false);
         }
 
         private static T AddWindow<T>(string name, GameObject windows) where T : FullscreenWindow
