@@ -22,7 +22,6 @@ namespace Game.Tests
             int userChanges = 0;
             ChangeEventSource<User>.Changed += () => userChanges++;
             Host.Step(0.1f);
-            Host.Step(0.1f);
             var loading = scene.app.loadingScreen;
             Assert.True(loading.gameObject.activeSelf);
             Assert.True(loading.slider.value > 0);
