@@ -1,4 +1,5 @@
 // The host example's scene: the objects the game's jobs use, wired as the editor would.
+using System.Linq;
 using drataVio;
 using drataVio.animations;
 using drataVio.map;
@@ -175,10 +176,38 @@ namespace start
                 AddWindow<FullscreenWindow>(name, windows);
             }
             AddWindow<PvPDetailsPage>("pvpDetails", windows);
+            BuildOutposts(windows);
 
             Add<Feedback>("feedback", ui).gameObject.SetActive(false);
             var dialog = Add<Dialog>("dialog", ui);
             dialog.gameObject.SetActive(false);
+        }
+
+        private static void BuildOutposts(GameObject windows)
+        {
+            var page = AddWindow<OutpostsPageController>("outposts", windows);
+            page.transport = Add<OutpostSectionTransport>("transportSection", page.transportAndSell);
+            page.sell = Add<OutpostSectionSell>("sellSection", page.transportAndSell);
+            page.buildings = Add<OutpostSectionBuildings>("buildingsSection", page.gameObject);
+            page.reports = Add<OutpostSectionList>("reportsSection", page.gameObject);
+            var scroller = page.reports.scroller = Add<TransportScroller>("reportList", page.reports.gameObject);
+            var entry = Add<TransportEntry>("reportEntry", scroller.gameObject);
+            entry.gameObject.SetActive(false);
+            entry.returnIcon = Resources.Load<Sprite>("icons/return");
+            entry.razziaIcon = Resources.Load<Sprite>("icons/razzia");
+            entry.patrolIcon = Resources.Load<Sprite>("icons/patrol");
+            entry.blockIcon = Resources.Load<Sprite>("icons/block");
+            entry.robberyIcon = Resources.Load<Sprite>("icons/robbery");
+            scroller.entryPrefab = entry;
+            page.lockedPane = Add<OutpostSectionHint>("lockedHint", page.gameObject);
+            page.navItems = new[] { "fur", "gold", "wood", "cattle", "reports" }.Select(type =>
+            {
+                var item = Add<OutpostNavItem>("nav_" + type, page.gameObject);
+                item.tag = type;
+                item.page = page;
+                return item;
+            }).ToArray();
+            AddWindow<TransportDetailsPage>("transportDetails", windows);
         }
 
         private static T AddWindow<T>(string name, GameObject windows) where T : FullscreenWindow
