@@ -16,6 +16,7 @@ namespace scene
         public static readonly Lookup<int> achievementsNamed = new Lookup<int>("achievements");
         public static readonly Lookup<int> questsNamed = new Lookup<int>("quests");
         public static readonly Lookup<int> ranksNamed = new Lookup<int>("ranks");
+        public static readonly Lookup<string> logosNamed = new Lookup<string>("logos");
 
         public static Sprite emptySprite
         {

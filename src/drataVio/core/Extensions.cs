@@ -14,9 +14,14 @@ namespace drataVio.core
 			component.gameObject.SetActive(active);
 		}
 
+		/// <summary>
+		/// The instance is active, as one of a prefab is; the scene's templates are inactive.
+		/// </summary>
 		public static T AddInstance<T>(this GameObject container, T prefab) where T : Component
 		{
-			return UnityEngine.Object.Instantiate(prefab, container.transform);
+			T instance = UnityEngine.Object.Instantiate(prefab, container.transform);
+			instance.gameObject.SetActive(true);
+			return instance;
 		}
 
 		// Unity rich-text tags

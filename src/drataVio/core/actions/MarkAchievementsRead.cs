@@ -1,0 +1,9 @@
+namespace drataVio.core.actions
+{
+	public class MarkAchievementsRead : AAction<DefaultResult>
+	{
+		public MarkAchievementsRead() : base(HttpMethod.Post, "markAchievementsRead", null)
+		{
+		}
+	}
+}
