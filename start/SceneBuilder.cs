@@ -10,6 +10,7 @@ using battle.defense;
 using battle.play;
 using battle.start;
 using prefabs;
+using prefabs.profile;
 using scene;
 using scene.audio;
 using scene.ui;
@@ -175,10 +176,68 @@ namespace start
                 AddWindow<FullscreenWindow>(name, windows);
             }
             AddWindow<PvPDetailsPage>("pvpDetails", windows);
+            BuildProfile(windows);
 
             Add<Feedback>("feedback", ui).gameObject.SetActive(false);
             var dialog = Add<Dialog>("dialog", ui);
             dialog.gameObject.SetActive(false);
+        }
+
+        /// <summary>
+        /// The profile window with its four pages, the ranks window and the group window. Pages and
+        /// entry templates start inactive.
+        /// </summary>
+        private static void BuildProfile(GameObject windows)
+        {
+            T Off<T>(string name, Component parent) where T : Component
+            {
+                var c = Add<T>(name, parent.gameObject);
+                c.gameObject.SetActive(false);
+                return c;
+            }
+
+            var w = AddWindow<ProfilePagesController>("profile", windows);
+            var p = w.profile = Off<ProfilePageController>("profilePage", w);
+            p._parent = w;
+            p.image = Add<ProfileImage>("image", p.gameObject);
+            p.groupIcon = Add<Logo>("groupIcon", p.gameObject);
+            p.acvPrefab = Off<Image>("acv", p).gameObject.AddComponent<ProfileAchievement>();
+            p.medalPrefab = Off<ProfileMedal>("medal", p);
+
+            var m = w.medals = Off<MedalsPageController>("medals", w);
+            m._parent = w;
+            m.medalPrefab = Off<Medal>("medal", m);
+            m.medalPrefab.gameObject.AddComponent<CanvasGroup>();
+
+            var a = w.achievements = Off<AchievementsPageController>("achievements", w);
+            a._parent = w;
+            a.acvScroller = Add<AchievementScroller>("acvScroller", a.gameObject);
+            var row = Off<AchievementRowEntity>("row", a);
+            AchievementEntity Card(string name)
+            {
+                var card = Add<AchievementEntity>(name, row.gameObject);
+                // The card is its own content, so hiding it hides its texts too.
+                card._content = card.gameObject;
+                card.gameObject.AddComponent<CanvasGroup>();
+                return card;
+            }
+            row.left = Card("left");
+            row.right = Card("right");
+            a.acvScroller.entryPrefab = row;
+
+            var v = w.avatar = Off<AvatarPageController>("avatar", w);
+            v._parent = w;
+            v.itemBox = Add<ItemBoxController>("itemBox", v.gameObject);
+            v.itemBox.pageController = v;
+            v.itemBox.avatarItemPrefab = Off<AvatarItemController>("item", v);
+            v.cart = Add<CartItemListController>("cart", v.gameObject);
+            v.cart.pageController = v;
+            v.cart.cartItemPrefab = Off<CartItemController>("cartItem", v);
+            v.preview = Add<PreviewImageController>("preview", v.gameObject);
+
+            AddWindow<FullscreenWindow>("ranks", windows);
+            var g = AddWindow<GroupWindow>("group", windows);
+            g.logo = Add<Logo>("logo", g.gameObject);
         }
 
         private static T AddWindow<T>(string name, GameObject windows) where T : FullscreenWindow
