@@ -7,18 +7,8 @@ namespace drataVio.models
     /// <summary>
     /// The player's own user.
     /// </summary>
-    public class User : IUserProfileable
+    public class User : UserProfile
     {
-        public int userID { get; set; }
-        public string name { get; set; }
-        public string image { get; set; }
-        public Group group { get; set; }
-        public int groupRank { get; set; }
-        public int rank { get; set; }
-        public int iteration { get; set; }
-        public UserAchievement[] latestAchievements { get; set; }
-        public string friendStatus { get; set; }
-
         public bool needsVerification;
         public bool hasGroup;
         public Dictionary<string, bool> settings;

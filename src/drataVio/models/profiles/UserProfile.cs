@@ -1,7 +1,7 @@
 namespace drataVio.models.profiles
 {
     /// <summary>
-    /// Another player's profile as the server sends it.
+    /// A player's profile as the server sends it; the own user has more.
     /// </summary>
     public class UserProfile : IUserProfileable
     {
