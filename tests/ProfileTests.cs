@@ -83,6 +83,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SentAndDisabledFriendshipsShowTheirButtons()
+        {
+            World["players"]["2"]["friendStatus"] = "confirmed";
+            World["players"]["3"]["friendStatus"] = "disabled";
+            var p = Open(2).profile;
+            Assert.False(p.addFriend.gameObject.activeSelf);
+            Assert.Equal("Cancel request", p.removeFriendText.text);
+
+            Open(3);
+            Assert.False(p.addFriend.gameObject.activeSelf || p.removeFriend.gameObject.activeSelf);
+            Assert.True(p.friendlistDisabledIndicator.gameObject.activeSelf);
+        }
+
+        [Fact]
         public void MailNeedsATextAndClosesWhenSent()
         {
             var p = Open(2).profile;
