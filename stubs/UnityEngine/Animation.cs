@@ -46,7 +46,6 @@ namespace UnityEngine
 
         public void SetFloat(int id, float value) => _floats[id] = value;
 
-        public float GetFloat(string name) => _floats.TryGetValue(StringToHash(name), out var v) ? v : 0;
 
         void Update()
         {

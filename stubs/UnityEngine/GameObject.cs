@@ -74,7 +74,6 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() => _components.OfType<T>().ToArray();
 
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => includeInactive || activeInHierarchy
             ? _components.OfType<T>().Concat(transform._children.SelectMany(t => t._go.GetComponentsInChildren<T>(includeInactive))).ToArray()

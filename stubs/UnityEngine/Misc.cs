@@ -37,7 +37,6 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) => _ints[key] = value;
         public static int GetInt(string key, int defaultValue = 0) => _ints.TryGetValue(key, out var v) ? v : defaultValue;
-        public static bool HasKey(string key) => _ints.ContainsKey(key);
         public static void DeleteAll() => _ints.Clear();
         public static void Save()
         {
@@ -98,7 +97,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1;
 
         public readonly List<AudioClip> played = new();
 

@@ -174,7 +174,6 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() => _go.GetComponents<T>();
 
-        public T GetComponentInChildren<T>(bool includeInactive = false) => _go.GetComponentInChildren<T>(includeInactive);
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _go.GetComponentsInChildren<T>(includeInactive);
     }

@@ -26,7 +26,6 @@ namespace UnityEngine.Events
 
         public void RemoveListener(UnityAction call) => _calls.Remove(call);
 
-        public void RemoveAllListeners() => _calls.Clear();
 
         public void Invoke()
         {
@@ -51,7 +50,6 @@ namespace UnityEngine.UI
     {
         public string text = "";
         public FontStyle fontStyle;
-        public int fontSize = 14;
     }
 
     public class Image : Graphic
@@ -61,14 +59,12 @@ namespace UnityEngine.UI
 
     public struct ColorBlock
     {
-        public Color normalColor, highlightedColor, pressedColor, disabledColor;
+        public Color normalColor, highlightedColor;
 
         public static ColorBlock defaultColorBlock => new ColorBlock
         {
             normalColor = Color.white,
-            highlightedColor = new Color(0.96f, 0.96f, 0.96f),
-            pressedColor = new Color(0.78f, 0.78f, 0.78f),
-            disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f)
+            highlightedColor = new Color(0.96f, 0.96f, 0.96f)
         };
     }
 
@@ -126,6 +122,6 @@ namespace UnityEngine
     public class CanvasGroup : Component
     {
         public float alpha = 1;
-        public bool interactable = true, blocksRaycasts = true;
+        public bool interactable = true;
     }
 }

@@ -15,7 +15,7 @@ namespace GameServerStandIn
     /// One handler per action: it does the plainest change of the world that the action means and
     /// answers the changed models. A failed action answers {"error": text}.
     /// </summary>
-    public class GameServer : IDisposable
+    public class GameServer
     {
         /// <summary>
         /// Dates in world.json count from this moment, which stands for the time the server starts.
@@ -60,11 +60,6 @@ namespace GameServerStandIn
         public void Stop()
         {
             _listener.Close();
-        }
-
-        public void Dispose()
-        {
-            Stop();
         }
 
         /// <summary>
