@@ -1,9 +1,6 @@
 using System.Linq;
-using System.Reflection;
 using drataVio;
 using drataVio.models;
-using GameServerStandIn;
-using Newtonsoft.Json.Linq;
 using prefabs;
 using start;
 using UnityEngine;
@@ -20,8 +17,6 @@ namespace Game.Tests
         }
 
         private static Dialog Dialog => Find<Dialog>("dialog");
-
-        private JToken World => (JToken)typeof(GameServer).GetField("_world", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(server);
 
         [Fact]
         public void AWareTabShowsItsSections()
@@ -93,10 +88,12 @@ namespace Game.Tests
         [Fact]
         public void FinishAsksAndBuysTheRestOfTheTrip()
         {
-            Open("gold").transport.OnButtonClick();
+            var t = Open("gold").transport;
+            t.OnButtonClick();
             Assert.Equal("Spend 60 coins?", Dialog.text.text);
             Dialog.OnYesClick();
             RunUntil(() => Models.map.transports["gold"].IsUnloading());
+            Assert.StartsWith("<color=#01ADEF>50</color> gold from", t.transportMessage.text);
             Assert.Equal(440, (int)World["user"]["coins"]);
         }
 
@@ -125,6 +122,7 @@ namespace Game.Tests
         public void UnloadMovesWhatFitsThenReportsAFullStorage()
         {
             var t = Open("wood").transport;
+            Assert.Matches("^<color=#01ADEF>80</color> wood from .* arrived", t.transportMessage.text);
             t.OnButtonClick();
             RunUntil(() => Dialog.gameObject.activeSelf);
             Assert.Equal(100, Models.town.wares["wood"]);

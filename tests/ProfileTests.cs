@@ -112,13 +112,15 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void VisitingATownAndGoingBackOpensTheOwnersProfile()
+        public void VisitingATownClosesTheProfileAndGoingBackOpensItAgain()
         {
             var w = Open(2);
             w.profile.OnVisitTownClick();
             RunUntil(() => Controllers.town.GetOwner().userID == 2);
+            Assert.False(w.gameObject.activeSelf);
             GameController.instance.ViewBackInstant();
-            RunUntil(() => w.user == Models.user && w.gameObject.activeSelf);
+            RunUntil(() => w.gameObject.activeSelf);
+            Assert.Equal(2, w.user.userID);
         }
 
         [Fact]
@@ -151,6 +153,8 @@ namespace Game.Tests
             Assert.Equal(new[] { "Send 10 transports.", "10", "", "0 / 1" },
                 new[] { done._textDescription.text, done._textProgress.text, rows[1].left._textDate.text, rows[1].right._textProgress.text });
             Assert.NotEqual("", done._textDate.text);
+            Assert.Equal(new[] { 1f, 1f, 1f, 0.25f },
+                rows.SelectMany(r => new[] { r.left, r.right }).Select(c => c.GetComponent<CanvasGroup>().alpha));
             Assert.Equal(new[] { "Achievements: 2 / 4", "Stages: 3 / 9", "Score: 60 / 130" },
                 new[] { a.progressAcvText.text, a.progressStagesText.text, a.progressScoreText.text });
             RunUntil(() => Models.user.numUnreadAchievements == 0);

@@ -99,7 +99,9 @@ namespace Game.Tests
         {
             var entry = Find<LogoutSettingEntity>("logout");
             Window.Show("settings");
-            Assert.False(entry.gameObject.activeSelf);
+            Assert.True(entry.gameObject.activeInHierarchy);
+            Assert.Equal(new[] { "Log out", "Log out", "Leave the game on this device." },
+                new[] { entry.labelText.text, entry.buttonText.text, entry.hintText.text });
 
             entry.OnButtonClick();
             Assert.False(Application.quitRequested);

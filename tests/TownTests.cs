@@ -86,6 +86,10 @@ namespace Game.Tests
             Spread(50);
             Assert.Equal(TownCameraController.STATE_BATTLE_START.position, Camera.transform.localPosition);
             Assert.Equal(5.5f, Camera.camera.fieldOfView);
+
+            Camera.SetState(TownCameraController.STATE_DEFAULT);
+            DragRight();
+            Assert.NotEqual(Vector3.zero, Camera.transform.localPosition);
         }
 
         [Fact]
@@ -93,6 +97,8 @@ namespace Game.Tests
         {
             int ready = 0;
             bool resolved = false;
+            Camera.PanTo(TownCameraController.STATE_BATTLE_START);
+            Host.Step(0.1f);
             Camera.PanTo(TownCameraController.STATE_BATTLE_MIDDLE).Then(() => resolved = true);
             Camera.OnCameraReady += c => ready++;
             Assert.Equal(0, ready);

@@ -77,6 +77,10 @@ namespace Game.Tests
             Game.UpdateView(updated, typeof(TownController.VisitState));
             Assert.Same(updated, Current);
             Assert.Same(rosa, Game.town.GetOwner());
+
+            Game.NextView(Transitions.PAN, new TownController.VisitState(rosa));
+            Game.UpdateView(new TownController.VisitState(hank), typeof(TownController.VisitState));
+            RunUntil(() => Game.town.GetOwner() == hank);
         }
 
         [Fact]
@@ -122,6 +126,8 @@ namespace Game.Tests
             Assert.False(Shown("verifyEmail"));
 
             Assert.Equal("Your group stands 2.", Game.groupWarStandings.text.text);
+            string countdown = Game.groupWarCountdown.text.text;
+            RunUntil(() => Game.groupWarCountdown.text.text != countdown);
             Models.Update(new drataVio.core.DefaultResult { group = new Group { name = "Loners" } });
             Assert.False(Game.groupWarCountdown.gameObject.activeSelf);
             Assert.False(Game.groupWarStandings.gameObject.activeSelf);

@@ -12,10 +12,7 @@ namespace prefabs
 		public Button logoutbutton;
 
 		void OnEnable() {
-			// Deactivating on enable hides the entry every time it is shown, so it never stays
-			// visible.
-			gameObject.SetActive (false);
-			return;
+			Refresh();
 		}
 
 		void OnDisable() {

@@ -75,11 +75,13 @@ namespace scene
         }
 
         /// <summary>
-        /// Starting a second pan overwrites the coroutine handle without stopping the first, and
-        /// both then drive the camera.
+        /// Starting a second pan stops the first, so only one drives the camera.
         /// </summary>
         public IPromise PanTo(CameraState target)
         {
+            if (_animationCoroutine != null)
+                StopCoroutine(_animationCoroutine);
+
             Promise promise = new Promise();
             _animationCoroutine = StartCoroutine(DoPanTo(target, promise));
             return promise;
@@ -126,6 +128,7 @@ namespace scene
         {
             if (_animationCoroutine != null)
                 StopCoroutine(_animationCoroutine);
+            _animationCoroutine = null;
 
             camera.transform.localPosition = state.position;
             camera.transform.localRotation = state.rotation;

@@ -292,10 +292,8 @@ public class GameController : MonoBehaviour
             promise = promise.Then(doneHandler);
         }
 
-        if (UpdateViewDeferred != null)
-        {
-            promise = promise.Then(UpdateViewDeferred);
-        }
+        // Looked at when the transition ends, since an update is asked for while it runs.
+        promise = promise.Then(() => UpdateViewDeferred != null ? UpdateViewDeferred() : Promise.Resolved());
 
         // Done rethrows rejections, and then the flag is never cleared, blocking further
         // navigation.

@@ -171,7 +171,7 @@ namespace GameServerStandIn
                     }
                     user["coins"] = (int)user["coins"] - coins;
                     t["status"] = (string)t["status"] == "active" ? "unloading" : "loading";
-                    t["dtEnd"] = null;
+                    t["dtEnd"] = (string)t["status"] == "unloading" ? DateTime.UtcNow : (DateTime?)null;
                     return Answer("user", "map");
                 }
                 case "getTransports":

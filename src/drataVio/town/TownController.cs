@@ -56,6 +56,7 @@ namespace drataVio.town
 
 			protected override void DoEnter(IViewState origin)
 			{
+				prefabs.Window.HideSilently();
 				Controllers.town._visited = _user;
 				GetViewCamera().IgnoreLayer(TownCameraController.IGNORE_DURING_VISIT_LAYER);
 			}

@@ -94,8 +94,7 @@ namespace prefabs.profile
                 _rewardContainer.SetActive(false);
             }
 
-            // Cards are always drawn at full opacity; the locked alpha is never selected here.
-            SetDisplayMode(ACV_UNLOCKED);
+            SetDisplayMode(userAcv != null ? ACV_UNLOCKED : ACV_LOCKED);
         }
 
         public void SetActive(bool active)

@@ -315,12 +315,11 @@ namespace prefabs.profile {
         }
 
         void ShowTown() {
-            // Captures the user before the transition. The callback then opens the town owner's
-            // profile, not this captured user.
+            // Captures the user before the transition, so going back reopens this user's profile.
             var newUser = _parent.user;
 
             scene.transitions.Transitions.InstantTo(new TownController.VisitState(newUser), () => {
-                UserHelpers.DisplayProfile((IUserProfile)scene.Controllers.town.GetOwner());
+                UserHelpers.DisplayProfile((IUserProfile)newUser);
             });
         }
 
