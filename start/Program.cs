@@ -34,6 +34,18 @@ namespace start
                         Call(Find(words[1]), words.Length > 2 ? words[2] : null);
                         RunUntil(() => false, 0.5f);
                         break;
+                    case "show":
+                        prefabs.Window.Show(words[1]);
+                        RunUntil(() => false, 0.5f);
+                        break;
+                    case "profile":
+                        drataVio.models.profiles.UserHelpers.DisplayProfile(new drataVio.models.profiles.UserProfile { userID = int.Parse(words[1]) });
+                        RunUntil(() => false, 0.5f);
+                        break;
+                    case "setting":
+                        drataVio.models.types.Settings.instance[words[1]].ToggleValue();
+                        RunUntil(() => false, 0.5f);
+                        break;
                     case "type":
                         Find(words[1]).GetComponent<InputField>().text = words.Length > 2 ? words[2] : string.Empty;
                         break;
