@@ -12,10 +12,10 @@ namespace Game.Tests
         public void SlotsTravelAsTheirNamesAndComeBackAsTheSameInstances()
         {
             Assert.Equal("\"clothes\"", JsonConvert.SerializeObject(Slot.clothes));
-            foreach (var slot in new[] { Slot.horse, Slot.avatar, Slot.clothes, Slot.head, Slot.beard, Slot.badge })
+            foreach (var slot in new[] { Slot.bg, Slot.horse, Slot.avatar, Slot.clothes, Slot.head, Slot.beard, Slot.badge, Slot.stars, Slot.frame })
                 Assert.Same(slot, JsonConvert.DeserializeObject<Slot>(JsonConvert.SerializeObject(slot)));
-            // the first commit reads no name it does not list
-            Assert.ThrowsAny<Exception>(() => JsonConvert.DeserializeObject<Slot>("\"frame\""));
+            // a name that is no slot is not read
+            Assert.ThrowsAny<Exception>(() => JsonConvert.DeserializeObject<Slot>("\"saddle\""));
             Assert.ThrowsAny<Exception>(() => JsonConvert.DeserializeObject<Slot>("null"));
 
             var item = JsonConvert.DeserializeObject<Constants.AvatarItem>("{\"id\": 5, \"slot\": \"head\"}");

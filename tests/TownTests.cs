@@ -49,6 +49,12 @@ namespace Game.Tests
             Assert.InRange(Camera.transform.localPosition.x, -9.35f, -9.33f);
             Assert.Equal(0, Camera.transform.localPosition.z);
 
+            // a pinch that ends with one finger left pans on from where the camera is
+            var at = Camera.transform.localPosition;
+            Touch(Finger(960, 540, TouchPhase.Began), Finger(1200, 540, TouchPhase.Began));
+            Touch(Finger(1000, 540, TouchPhase.Moved));
+            Assert.Equal(at, Camera.transform.localPosition);
+
             DragRight(5);
             Assert.Equal(-22f, Camera.transform.localPosition.x, 0.01f);
         }

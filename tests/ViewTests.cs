@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using battle;
 using drataVio.core.actions;
@@ -20,6 +21,11 @@ namespace Game.Tests
         private IViewState Current => Game._stateHistory.Peek();
 
         private static bool Shown(string name) => start.Program.Find(name).activeSelf;
+
+        private class FailingTransition : ITransition
+        {
+            public RSG.IPromise Run(IViewState origin, IViewState target) => RSG.Promise.Rejected(new TimeoutException());
+        }
 
         [Fact]
         public void StartShowsTheTownAboveTheMap()
@@ -54,13 +60,22 @@ namespace Game.Tests
             Assert.False(scene.outpostBattle.IsActive());
             Game.ViewBackPan();
             Assert.Equal(2, Game._stateHistory.Count);
+
+            // a failed transition lets the next one run
+            var rosa = new UserProfile { userID = 2 };
+            Assert.Throws<TimeoutException>(() => Game.NextView(new FailingTransition(), new TownController.VisitState(rosa)));
+            Game.NextView(Transitions.INSTANT, new TownController.VisitState(rosa));
+            Assert.Same(rosa, Game.town.GetOwner());
         }
 
         [Fact]
         public void MapToggleReplaceAndUpdate()
         {
+            var map = new drataVio.map.MapController.DefaultState();
+            Game.UpdateView(map, typeof(drataVio.map.MapController.DefaultState));
             Game.ToggleMap();
-            Assert.IsType<drataVio.map.MapController.DefaultState>(Current);
+            Assert.Same(map, Current);
+            Assert.Equal(2, Game._stateHistory.Count);
             Assert.True(Game.map.gameObject.activeSelf);
             Assert.False(Game.town.gameObject.activeSelf);
             Game.ToggleMap();

@@ -229,7 +229,8 @@ public class GameController : MonoBehaviour
         }
 
         _transitionIsRunning = true;
-        DoUpdateView(updated, toUpdate).Done(() => _transitionIsRunning = false);
+        DoUpdateView(updated, toUpdate).Catch(ex => { _transitionIsRunning = false; throw ex; })
+            .Done(() => _transitionIsRunning = false);
     }
 
     private void AddOrReplaceView(ITransition transition, IViewState target, Mode mode, System.Action customRestoreAction)
@@ -282,22 +283,22 @@ public class GameController : MonoBehaviour
 
     private void DoRunTransition(ITransition transition, IViewState origin, IViewState target, System.Action doneHandler = null) {
         IPromise promise = transition.Run(origin, target);
-		
-		if(target.Updated != null) {
-			// The inner promise is not returned, so later steps do not wait for this replacement.
-			promise = promise.Then(() => { ReplaceUpdated(target); });
-		}
 
         if (doneHandler != null) {
             promise = promise.Then(doneHandler);
         }
+		
+		if(target.Updated != null) {
+			// Runs after the done handler has pushed the target, which the replacement swaps.
+			// The inner promise is not returned, so later steps do not wait for this replacement.
+			promise = promise.Then(() => { ReplaceUpdated(target); });
+		}
 
         // Looked at when the transition ends, since an update is asked for while it runs.
         promise = promise.Then(() => UpdateViewDeferred != null ? UpdateViewDeferred() : Promise.Resolved());
 
-        // Done rethrows rejections, and then the flag is never cleared, blocking further
-        // navigation.
-        promise.Done(() => _transitionIsRunning = false);
+        // The flag is cleared on a rejection too, which Done then rethrows.
+        promise.Catch(ex => { _transitionIsRunning = false; throw ex; }).Done(() => _transitionIsRunning = false);
     }
 
     [UsedImplicitly]

@@ -10,6 +10,9 @@ namespace UnityEngine.AI
 
         public bool hasPath { get; private set; }
 
+        // Paths are made at once here, so none is ever pending.
+        public bool pathPending => false;
+
         public float remainingDistance => hasPath ? Vector3.Distance(transform.position, destination) : 0;
 
         public bool Warp(Vector3 position)

@@ -49,6 +49,7 @@ namespace drataVio.town
 
 		private Vector3 _startMovePosition;
 		private Vector3 _startLocalCameraPosition;
+		private bool _pinched;
 		private Vector2 _minClamp;
 		private Vector2 _maxClamp;
 
@@ -77,10 +78,12 @@ namespace drataVio.town
 				// The finger is projected onto the y=0 ground plane, so the pan follows the ground
 				// rather than the screen.
 				GROUND_PLANE.Raycast(ray, out dist);
-				if (touch.phase == TouchPhase.Began)
+				if (touch.phase == TouchPhase.Began || _pinched)
 				{
 					// The grab point and camera position are recorded in local space at touch
-					// start. Every move is then measured from them, so errors do not build up.
+					// start, or when a pinch ends with one finger left. Every move is then
+					// measured from them, so errors do not build up.
+					_pinched = false;
 					_startMovePosition = transform.InverseTransformPoint(ray.GetPoint(dist));
 					_startLocalCameraPosition = transform.localPosition;
 				}
@@ -94,6 +97,7 @@ namespace drataVio.town
 			}
 			else if (Input.touchCount == 2)
 			{
+				_pinched = true;
 				var oldFov = camera.fieldOfView;
 
 				var touchOne = Input.GetTouch(0);

@@ -119,14 +119,12 @@ namespace drataVio.models.types
                     return ByName(name);
             }
 
-            /// <summary>
-            /// bg, stars and frame have no case here, so reading them from JSON throws even though
-            /// WriteJson emits their names.
-            /// </summary>
             private static Slot ByName(string name)
             {
                 switch (name)
                 {
+                    case "bg":
+                        return Slot.bg;
                     case "horse":
                         return Slot.horse;
                     case "avatar":
@@ -139,6 +137,10 @@ namespace drataVio.models.types
                         return Slot.beard;
                     case "badge":
                         return Slot.badge;
+                    case "stars":
+                        return Slot.stars;
+                    case "frame":
+                        return Slot.frame;
                     default:
                         throw new ArgumentException("no slot for name = " + name);
                 }

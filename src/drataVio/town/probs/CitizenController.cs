@@ -68,8 +68,8 @@ namespace drataVio.town.probs
 			navMeshAgent.SetDestination(wayPoint.transform.position);
 
 			// The path is computed asynchronously, so remainingDistance is only checked once
-			// hasPath is true.
-			return _controller.promiseTimer.WaitUntil((a)=> navMeshAgent.hasPath)
+			// the new path is no longer pending and hasPath is true.
+			return _controller.promiseTimer.WaitUntil((a)=> !navMeshAgent.pathPending && navMeshAgent.hasPath)
 				.Then(()=>
 				{
 					animator.SetBool("walk", true);
