@@ -2,8 +2,8 @@ namespace drataVio.core{
 	public class HttpMethod
 	{
 		readonly string _name;
-	    public HttpMethod(string _name){
-	        this._name = _name;
+	    public HttpMethod(string name){
+	        this._name = name;
 	    }
 
 

@@ -16,10 +16,10 @@ namespace prefabs.profile {
 
         void Awake() {
             foreach(var slot in Slot.SORTED_SLOTS) {
-                var iic = gameObject.AddInstance(cartItemPrefab);
-                iic.Init(pageController);
+                var cartItem = gameObject.AddInstance(cartItemPrefab);
+                cartItem.Init(pageController);
 
-                _items.Add(slot, iic);
+                _items.Add(slot, cartItem);
             }
         }
 

@@ -43,13 +43,13 @@ namespace prefabs.profile {
         public void Refresh(Dictionary<Slot, Constants.AvatarItem> actives) {
             // actives must contain Slot.avatar, or the indexer throws. Its sex decides which
             // sex-specific items are visible.
-            var horseSex = actives[Slot.avatar].sex;
+            var avatarSex = actives[Slot.avatar].sex;
 	
             foreach(var aic in _itemPool) {
                 var ai = aic.item;
                 // Items with sex "none" fit either avatar. Any other mismatch is hidden and skips
                 // the owned and active checks.
-                if(ai.sex != "none" && ai.sex != horseSex) {
+                if(ai.sex != "none" && ai.sex != avatarSex) {
                     aic.Hide();
                     continue;
                 }

@@ -91,15 +91,15 @@ namespace drataVio.models.types
         private void UserChanged()
         {
             User user = Models.user;
-            bool hasValueChanged;
+            bool isEnabled;
 
             // A missing key yields false, so a setting absent from the user model reads as
             // disabled.
-            user.settings.TryGetValue(this._name, out hasValueChanged);
+            user.settings.TryGetValue(this._name, out isEnabled);
 
-            if (hasValueChanged != this._value)
+            if (isEnabled != this._value)
             {
-                this._value = hasValueChanged;
+                this._value = isEnabled;
                 if (this.Changed != null)
                 {
                     this.Changed(this._value);

@@ -21,12 +21,12 @@ namespace drataVio.town.probs
 		{
 			// Each pick is removed so no two citizens start at the same point. This needs at least
 			// as many waypoints as citizens.
-			var listWaytPoints = new List<CitizenWayPoint>(wayPoints);
+			var listWayPoints = new List<CitizenWayPoint>(wayPoints);
 			foreach (var citizen in citizens)
 			{
-				var index = UnityEngine.Random.Range(0, listWaytPoints.Count);
-				citizen.Init(this, listWaytPoints[index]);
-				listWaytPoints.RemoveAt(index);
+				var index = UnityEngine.Random.Range(0, listWayPoints.Count);
+				citizen.Init(this, listWayPoints[index]);
+				listWayPoints.RemoveAt(index);
 			}
 		}
 

@@ -22,7 +22,7 @@ namespace drataVio.town.probs
 
 		public float speed;
 
-		private static readonly int ANIMATOR_WHEEL_SPPED = Animator.StringToHash("wheelSpeed");
+		private static readonly int ANIMATOR_WHEEL_SPEED = Animator.StringToHash("wheelSpeed");
 		private readonly RSG.IPromiseTimer _promiseTimer = new RSG.PromiseTimer();
 
 		private void Update()
@@ -46,16 +46,16 @@ namespace drataVio.town.probs
 		private IPromise StartTrain()
 		{
 			train.SetActive(true);
-			return _promiseTimer.WaitUntil((timeDelta)=>
+			return _promiseTimer.WaitUntil((timeData)=>
 			{
 				// This is normalized progress, so a run lasts 1/speed seconds. For example, a
 				// speed of 0.1 gives a 10-second run. A speed of zero never finishes.
-				var time = timeDelta.elapsedTime * speed;
+				var time = timeData.elapsedTime * speed;
 				// The particles are scrubbed to the same progress, so the smoke stays in step with
 				// the train.
 				smoke.time = time;
 				steam.time = time;
-				trainAnimator.SetFloat(ANIMATOR_WHEEL_SPPED, wheeleCurve.Evaluate(time));
+				trainAnimator.SetFloat(ANIMATOR_WHEEL_SPEED, wheeleCurve.Evaluate(time));
 				train.transform.position = Vector3.Lerp(start.position, end.position, positionCurve.Evaluate(time));
 				return time >= 1f;
 			})
