@@ -18,9 +18,7 @@ namespace drataVio
 			var p = Mathf.Max (_realProgress, slider.value);
 			// Eases 30% of the remaining gap per second, capped at 0.99; p=0.5, deltaTime=0.1
 			// gives 0.515.
-			var value = Mathf.Min (MAX_FAKE_PROGRESS, p + (Time.deltaTime * ((1f-p) * 0.3f)));
-
-			slider.value = value;
+			slider.value = Mathf.Min (MAX_FAKE_PROGRESS, p + (Time.deltaTime * ((1f-p) * 0.3f)));
 
 			txtProgress.text = slider.value.ToString("P0");
 		}

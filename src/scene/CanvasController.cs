@@ -11,7 +11,7 @@ namespace scene
     /// </summary>
     public class CanvasController : UIBehaviour
     {
-        private static readonly float AR = 1920/(float) 1080;
+        private static readonly float AR = 1920 / 1080f;
 
         public CanvasScaler canvasScaler;
         private int _prevWidth;

@@ -79,10 +79,9 @@ public class GameController : MonoBehaviour
         payment = new merc.core.payment.UnityPaymentController();
 
         // Make all buttons unfazed by hover events
-        Button[] butts = Resources.FindObjectsOfTypeAll<Button>();
         // Setting highlighted to normal disables the hover tint on all colour-tint buttons,
         // including inactive ones.
-        foreach(Button button in butts)
+        foreach(Button button in Resources.FindObjectsOfTypeAll<Button>())
         {
             if (button.transition == Selectable.Transition.ColorTint)
             {

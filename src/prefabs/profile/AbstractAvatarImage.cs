@@ -44,11 +44,11 @@ namespace prefabs.profile
 
         protected void SetAllImages(int[] ids)
         {
-            SetImage(ResourceHolder.avatarItemsNamed, avatar, ids[(int)Slot.avatar]);
-            SetImage(ResourceHolder.avatarItemsNamed, clothes, ids[(int)Slot.clothes]);
-            SetImage(ResourceHolder.avatarItemsNamed, head, ids[(int)Slot.head]);
-            SetImage(ResourceHolder.avatarItemsNamed, beard, ids[(int)Slot.beard]);
-            SetImage(ResourceHolder.avatarItemsNamed, badge, ids[(int)Slot.badge]);
+            SetImage(ResourceHolder.avatarItemsNamed, avatar, ids[Slot.avatar]);
+            SetImage(ResourceHolder.avatarItemsNamed, clothes, ids[Slot.clothes]);
+            SetImage(ResourceHolder.avatarItemsNamed, head, ids[Slot.head]);
+            SetImage(ResourceHolder.avatarItemsNamed, beard, ids[Slot.beard]);
+            SetImage(ResourceHolder.avatarItemsNamed, badge, ids[Slot.badge]);
         }
     }
 }

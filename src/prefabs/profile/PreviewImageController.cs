@@ -29,14 +29,14 @@ namespace prefabs.profile {
 
             // The avatar slot must hold an id present in con.avatarItems, otherwise this lookup
             // throws.
-            var avi = Models.con.avatarItems[aids[(int)Slot.avatar]];
+            var avi = Models.con.avatarItems[aids[Slot.avatar]];
 
             // Any sex other than "male" gets the female positions.
             var positions = (avi.sex == "male") ? AvatarItemPositions.male : AvatarItemPositions.female;
             // The horse image is placed here, apart from the shared SetAllPositions and
             // SetAllImages calls below.
             horse.rectTransform.anchoredPosition = positions.horse;
-            SetImage(ResourceHolder.avatarItemsNamed, horse, aids[(int)Slot.horse]);
+            SetImage(ResourceHolder.avatarItemsNamed, horse, aids[Slot.horse]);
 
             SetAllPositions(positions);
             SetAllImages(aids);

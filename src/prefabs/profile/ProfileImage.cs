@@ -16,11 +16,11 @@ namespace prefabs.profile {
             var aids = parseAvatarString(profile.image);
 
             // Throws if the parsed avatar id is not in con.avatarItems.
-            var avi = Models.con.avatarItems[aids[(int)Slot.avatar]];
+            var avi = Models.con.avatarItems[aids[Slot.avatar]];
 
             var positions = (avi.sex == "male") ? AvatarItemPositions.male : AvatarItemPositions.female;
             horse.rectTransform.anchoredPosition = positions.horse;
-            SetImage(ResourceHolder.avatarItemsNamed, horse, aids[(int)Slot.horse]);
+            SetImage(ResourceHolder.avatarItemsNamed, horse, aids[Slot.horse]);
 
             SetAllPositions(positions);
             SetAllImages(aids);

@@ -319,7 +319,7 @@ namespace prefabs.profile {
             var newUser = _parent.user;
 
             scene.transitions.Transitions.InstantTo(new TownController.VisitState(newUser), () => {
-                UserHelpers.DisplayProfile((IUserProfile)newUser);
+                UserHelpers.DisplayProfile(newUser);
             });
         }
 

@@ -49,7 +49,6 @@ namespace drataVio.models.types
         public string dataStoreName
         {
             get { return "settings." + this._name; }
-            private set { }
         }
 
         public override string ToString()
@@ -90,12 +89,11 @@ namespace drataVio.models.types
 
         private void UserChanged()
         {
-            User user = Models.user;
             bool isEnabled;
 
             // A missing key yields false, so a setting absent from the user model reads as
             // disabled.
-            user.settings.TryGetValue(this._name, out isEnabled);
+            Models.user.settings.TryGetValue(this._name, out isEnabled);
 
             if (isEnabled != this._value)
             {

@@ -84,7 +84,7 @@ namespace drataVio.models.types
 
         public override bool Equals(object obj)
         {
-            return (object) this == obj;
+            return this == obj;
         }
 
         public override int GetHashCode()
@@ -105,18 +105,10 @@ namespace drataVio.models.types
             public override object ReadJson(JsonReader reader, Type objectType, object existingValue,
                 JsonSerializer serializer)
             {
-                object value = reader.Value;
-
-                string name = value as string;
+                string name = reader.Value as string;
                 if (name == null)
                     throw new ArgumentException("slot must not be null");
-                else if (existingValue != null)
-                {
-                    existingValue = ByName(name);
-                    return existingValue;
-                }
-                else
-                    return ByName(name);
+                return ByName(name);
             }
 
             private static Slot ByName(string name)

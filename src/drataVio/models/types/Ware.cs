@@ -89,7 +89,7 @@ namespace drataVio.models.types
                 && w1.fur <= w2.fur
                 && w1.gold <= w2.gold
                 && w1.wood <= w2.wood
-                && !(w1.cattle > w2.cattle);
+                && w1.cattle <= w2.cattle;
         }
 
         public static bool operator >=(Ware w1, Ware w2)
@@ -98,7 +98,7 @@ namespace drataVio.models.types
                 && w1.fur >= w2.fur
                 && w1.gold >= w2.gold
                 && w1.wood >= w2.wood
-                && !(w1.cattle < w2.cattle);
+                && w1.cattle >= w2.cattle;
         }
 
         /// <summary>
