@@ -29,8 +29,8 @@ namespace drataVio.town
 		private static readonly Vector3 OFFSET = new Vector3(-2f, 5f, 0f);
 		private static readonly Vector3 RANGE = new Vector3(18f, 11f);
 
-		public static readonly CameraState STATE_DEFAULT = new CameraState(new Vector3(0, 0, 0),
-			Quaternion.Euler(0, 0, 0), 12f, 1.8f, false);
+		public static readonly CameraState STATE_DEFAULT = new CameraState(Vector3.zero,
+			Quaternion.identity, 12f, 1.8f, false);
 
 		public static readonly CameraState STATE_INTRO = new CameraState(new Vector3(-3.78f, -8.5f, 123.8f), Quaternion.Euler(-7.28f, 1.27f, -0.49f),
 			13f, 1.8f, true);
