@@ -6,7 +6,7 @@ namespace drataVio.models.profiles
 {
     public static class UserHelpers
     {
-        public static bool IsMyUser(IUserProfileable user)
+        public static bool IsMyUser(IUserProfile user)
         {
             return user.userID == Models.user.userID;
         }
@@ -21,7 +21,7 @@ namespace drataVio.models.profiles
         /// </summary>
         public static void DisplayProfile(IUserProfile user)
         {
-            if (user.userID == Models.user.userID)
+            if (IsMyUser(user))
             {
                 Show(Models.user);
             }
